@@ -1,0 +1,10 @@
+namespace DriveCommuncation
+{
+    public class VELDAVOCommunicate
+    {
+        public VELDAVOCommunicate()
+        {
+
+        }
+    }
+}

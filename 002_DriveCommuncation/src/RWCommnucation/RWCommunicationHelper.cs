@@ -1,0 +1,10 @@
+namespace RWCommnucation
+{
+    public class RWCommunicationHelper
+    {
+        public RWCommunicationHelper()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,438 @@
+using System;
+using System.Collections.Generic;
+
+namespace QuaraVo
+{
+    //故障控制
+    public class FaultHeader
+    {
+        private Name deleteF;
+        public Name Name
+        {
+            get { return deleteF; }
+            set { deleteF = value; }
+        }
+        private Code addF;
+        public Code Code
+        {
+            get { return addF; }
+            set { addF = value; }
+        }
+    }
+    //名称表达
+    public class Name
+    {
+        private string deleteFWidth;
+        public string width
+        {
+            get { return deleteFWidth; }
+            set { deleteFWidth = value; }
+        }
+        private string deleteFText;
+        public string text
+        {
+            get { return deleteFText; }
+            set { deleteFText = value; }
+        }
+    }
+    //编码表达
+    public class Code 
+    {
+        private string deletefFirst;
+        public string first
+        {
+            get { return deletefFirst; }
+            set { deletefFirst = value; }
+        }
+        private string deleteFText;
+
+        public string text
+        {
+            get { return deleteFText; }
+            set { deleteFText = value; }
+        }
+    }
+    //输入输出
+    public class InOutput
+    {
+        private string deleteInput;
+
+        public string Input
+        {
+            get { return deleteInput; }
+            set { deleteInput = value; }
+        }
+        private string deleteOutput;
+
+        public string Output
+        {
+            get { return deleteOutput; }
+            set { deleteOutput = value; }
+        }
+    }
+    //监控参数
+    public class Mproperty
+    {
+        private string setColName;
+        public string SetColumnName
+        {
+            get { return setColName; }
+            set { setColName = value; }
+        }
+        private string setColSize;
+        public string SetColumnSize
+        {
+            get { return setColSize; }
+            set { setColSize = value; }
+        }
+        private string micon;
+        public string Micon
+        {
+            get { return micon; }
+            set { micon = value; }
+        }
+        public string[] getSubStrings(int index)
+        {
+            string str = "";
+            switch (index)
+            {
+                case 0:str=SetColumnName; break;
+                case 1: str = SetColumnSize; break;
+                case 2: str = Micon; break;
+            }
+            return str.Split(new char[] { ','},StringSplitOptions.RemoveEmptyEntries);
+           
+        }
+    }
+    //功能函数
+    public class Function
+    {
+        private int deleteIndex;
+        public int index
+        {
+            get { return deleteIndex; }
+            set { deleteIndex = value; }
+        }
+        private string deleteName;
+
+        public string name
+        {
+            get { return deleteName; }
+            set { deleteName = value; }
+        }
+        private int deleteRead;
+
+        public int read
+        {
+            get { return deleteRead; }
+            set { deleteRead = value; }
+        }
+
+        public List<Param> Param = new List<Param>();
+
+      
+    }
+    //参数类
+    public class Param
+    {
+        private int deleteIndex;
+
+        public int index
+        {
+            get { return deleteIndex; }
+            set { deleteIndex = value; }
+        }
+        private string deleteName;
+
+        public string name
+        {
+            get { return deleteName; }
+            set { deleteName = value; }
+        }
+        private string deleteAddr;
+
+        public string address
+        {
+            get { return deleteAddr; }
+            set { deleteAddr = value; }
+        }
+        private decimal deleteRatio;
+
+        public decimal ratio
+        {
+            get { return deleteRatio; }
+            set { deleteRatio = value; }
+        }
+        private int deleteRead;
+
+        public int read
+        {
+            get { return deleteRead; }
+            set { deleteRead = value; }
+        }
+        private int deleteHex;
+
+        public int hex
+        {
+            get { return deleteHex; }
+            set { deleteHex = value; }
+        }
+        private string deleteUnit;
+
+        public string unit
+        {
+            get { return deleteUnit; }
+            set { deleteUnit = value; }
+        }
+        private string deleteSelect;
+        public string select
+        {
+            get { return deleteSelect; }
+            set { deleteSelect = value; }
+        }
+        public List<Mselect> Mselect = new List<Mselect>();
+        private string deleteInit;
+
+        public string init
+        {
+            get { return deleteInit; }
+            set { deleteInit = value; }
+        }
+        private string deleteMin;
+
+        public string min
+        {
+            get { return deleteMin; }
+            set { deleteMin = value; }
+        }
+        private string deleteMax;
+
+        public string max
+        {
+            get { return deleteMax; }
+            set { deleteMax = value; }
+        }
+        private string deleteRun;
+
+        public string run
+        {
+            get { return deleteRun; }
+            set { deleteRun = value; }
+        }
+        private string deleteRemark;
+
+        public string remark
+        {
+            get { return deleteRemark; }
+            set { deleteRemark = value; }
+        }
+        private string deleteImage;
+
+        public string image
+        {
+            get { return deleteImage; }
+            set { deleteImage = value; }
+        }
+        private string deleteEEPROM;
+
+        public string EEPROM
+        {
+            get { return deleteEEPROM; }
+            set { deleteEEPROM = value; }
+        }
+
+       public string getHex()
+        {
+            string content = "无符号10进制";
+            switch (hex)
+            {
+                case 1: content = "16进制"; break;
+                case 2: content = "2进制"; break;
+                case 10: content = "有符号10进制"; break;
+                case 0: break;
+            }
+           return content;
+        }
+
+       public string getMax()
+       {
+           return max;
+       }
+       public string getMin()
+       {
+           return min;
+       }
+
+       public string getSelectName()
+       {
+           foreach (Mselect s in Mselect)
+               if (s.index == int.Parse(deleteSelect))
+                   return s.text;
+           return"";
+       }
+
+       public bool getDiff()
+       {
+           if(deleteSelect.Trim().CompareTo(init.Trim())==0)
+               return false;
+           return true;
+       }
+
+       public string getRatioValue(int value)
+       { string str="";
+           //处理枚举参数
+        if(Mselect.Count>0)
+        {
+            foreach (Mselect s in Mselect)
+                if (s.index == value)
+            { str = s.text; break; }
+        }
+        else //根据不同格式，结算真实值
+        {
+            switch (hex)
+            {
+                case 0:
+                case 12: str = (value * ratio).ToString(getBit());
+                    break;
+                case 14: str = ((uint)(int)(value * ratio)).ToString(); break;
+                case 2: str = String.Format("{0:X4}", value); break;
+                case 1: str = Convert.ToString(value, 2).PadLeft(8, '0');
+                    char[] arr = str.ToCharArray();
+          Array.Reverse(arr);
+          str = new string(arr);
+                    break;
+                case 11: str = ((short)(value) * ratio).ToString(getBit()); break;
+
+            }
+        }
+        if (!string.IsNullOrEmpty(str))
+        {
+            if (Mselect.Count > 0)
+                deleteSelect = value.ToString();
+            else
+                deleteSelect = str;
+        }
+        return str;
+        }
+
+        private string getBit()
+        {
+            string result = "F0";
+            if (ratio > (decimal)0.02 && ratio < (decimal)0.2)
+                result = "F1";
+            else if (ratio > (decimal)0.002 && ratio < (decimal)0.02)
+                result = "F2";
+            else if(ratio> (decimal)0.0002 && ratio < (decimal)0.002)
+                result = "F3";
+            return result;
+        }
+        public string getBitStr()
+        {
+            string result = "0";
+            if (ratio > (decimal)0.02 && ratio < (decimal)0.2)
+                result = "1";
+            else if (ratio > (decimal)0.002 && ratio < (decimal)0.02)
+                result = "2";
+            else if(ratio> (decimal)0.0002 && ratio < (decimal)0.002)
+                result = "3";
+            else if (ratio > (decimal)0.00002 && ratio < (decimal)0.0002)
+                result = "4";
+            return result;
+        }
+       //实际值转原始值
+        public decimal setRatioValue(string value)
+        {
+            decimal res=0;
+            switch (hex)
+            {
+               
+                case 0:
+                case 10:
+                case 11:
+                case 100: res = decimal.Parse(value); break;
+                case 2: res = int.Parse(value, System.Globalization.NumberStyles.HexNumber); break;
+                case 1: res = Convert.ToInt32(value,2); break;
+                
+            }
+            return  res;
+        }
+
+       public int getIntValue(string value)
+        {
+            if (Mselect.Count > 0)
+            {
+                foreach (Mselect s in Mselect)
+                    if (s.text.Trim().CompareTo(value.Trim()) == 0)
+                    { value = s.index.ToString(); break; }
+            }
+            decimal d = setRatioValue(value);
+            return int.Parse((d/ratio).ToString("F0"));
+        }
+       public int getIntValue(bool bRatio,string value)
+       {decimal d=0;
+            if (bRatio)
+                d = setRatioValue(select);
+            else
+                d = decimal.Parse(value);
+           return int.Parse((d / ratio).ToString("F0"));
+       }
+
+       public string getShowValue()
+       {
+           string rt = select;
+           if (Mselect.Count > 0)
+           {
+               foreach (Mselect s in Mselect)
+                   if (s.index == int.Parse(select))
+                   { rt = s.text; break; }
+           }
+           return rt;
+       }
+     
+
+    }
+    //元素类
+    public class Mselect
+    {
+        private int deleteIndex;
+
+        public int index
+        {
+            get { return deleteIndex; }
+            set { deleteIndex = value; }
+        }
+        private string deleteText;
+
+        public string text
+        {
+            get { return deleteText; }
+            set { deleteText = value; }
+        }
+    }
+    //我的item类型
+    public class MyItemView
+    {
+        private Param param1;
+
+        public Param Param1
+        {
+            get { return param1; }
+            set { param1 = value; }
+        }
+        private Param param2;
+
+        public Param Param2
+        {
+            get { return param2; }
+            set { param2 = value; }
+        }
+        private int flag;
+
+        public int Flag
+        {
+            get { return flag; }
+            set { flag = value; }
+        }
+       
+    }
+}

@@ -1,0 +1,17 @@
+namespace QuaraVo
+{
+    public enum Excute
+    {
+        //公共
+        Wait = 0,
+        Start = 1,
+        Stop = 2,
+        Middle = 3,
+        Middle2 = 4,
+        //示波器
+        Pause = 5,
+        Close=6,
+        Continue=7,
+
+    }
+}

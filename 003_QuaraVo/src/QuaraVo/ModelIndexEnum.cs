@@ -1,0 +1,13 @@
+namespace QuaraVo
+{
+    /// <summary>
+    /// 机型序列
+    /// </summary>
+    public enum ModelIndexEnum
+    {
+        /// <summary>
+        /// VS101
+        /// </summary>
+        VS101 = 10
+    }
+}

@@ -1,0 +1,39 @@
+namespace QuaraVo
+{
+    /// <summary>
+    /// 读写错误类型
+    /// </summary>
+    public enum OperType
+    {
+        /// <summary>
+        /// 读
+        /// </summary>
+        Read=0,
+        /// <summary>
+        /// 写
+        /// </summary>
+        Write,
+        /// <summary>
+        /// 错误
+        /// </summary>
+        Error,
+        /// <summary>
+        /// 批量默认
+        /// </summary>
+        Default,
+        /// <summary>
+        /// 写EEPPROM
+        /// </summary>
+        WriteEeprom,
+        /// <summary>
+        /// 写入区取消
+        /// </summary>
+        Cancel,
+
+        /// <summary>
+        /// 写入批量
+        /// </summary>
+        WriteBatch
+    }
+
+}

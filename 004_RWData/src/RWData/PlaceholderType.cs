@@ -1,0 +1,6 @@
+namespace RWData
+{
+    public class PlaceholderType
+    {
+    }
+}
