@@ -14,7 +14,8 @@ namespace DriveCommuncation
         protected override void Dispose(bool disposing)
         {
             //https://stackoverflow.com/questions/7170255/stream-cannot-be-disposed-more-than-once 
-            Stream st = (Stream)(typeof(SerialPort).GetField("internalSerialStream", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this));
+            FieldInfo field = typeof(SerialPort).GetField("internalSerialStream", BindingFlags.NonPublic | BindingFlags.Instance);
+            Stream st = field == null ? null : (Stream)field.GetValue(this);
             if (st != null)
             {
                 try

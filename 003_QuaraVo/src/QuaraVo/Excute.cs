@@ -13,5 +13,12 @@ namespace QuaraVo
         Close=6,
         Continue=7,
 
+        normal,
+        close = Close,
+        //ExecuteCommuncate 通讯标志
+        Invalid = -1,
+        Real = 0,
+        Hub = 2,
+
     }
 }

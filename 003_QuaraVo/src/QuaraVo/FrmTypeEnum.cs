@@ -47,7 +47,17 @@ namespace QuaraVo
         /// <summary>
         /// 固件测试
         /// </summary>
-        Path
+        Path,
+
+        zj_can,
+        StopFrm,
+        measure,
+        function,
+
+        PARAM_RW = ParamterRW,
+        zj_Common = ParamterRW,
+        zj_real = RealMonitor,
+        RealFrm = RealMonitor
     }
 
 }

@@ -8,6 +8,11 @@ namespace QuaraVo
         /// <summary>
         /// VS101
         /// </summary>
-        VS101 = 10
+        VS101 = 10,
+
+        /// <summary>
+        /// 默认机型
+        /// </summary>
+        Daer = 0
     }
 }

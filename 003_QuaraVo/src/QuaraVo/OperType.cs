@@ -33,7 +33,31 @@ namespace QuaraVo
         /// <summary>
         /// 写入批量
         /// </summary>
-        WriteBatch
+        WriteBatch,
+
+        /// <summary>
+        /// 通信失败
+        /// </summary>
+        ConnectError,
+        WriteInEEP,
+        /// <summary>
+        /// 取消发送
+        /// </summary>
+        AddCancel,
+        WRITEOPEN,
+        BreakFrm,
+        Other,
+        ResetParam,
+        /// <summary>
+        /// 不显示
+        /// </summary>
+        TYPE_NODEAL,
+
+        TYPE_READ = Read,
+        TYPE_WRITE = Write,
+        TYPE_WRITEEEPROM = WriteEeprom,
+        WriteInEeprom = WriteEeprom,
+        TYPE_SENDAGAIN = ConnectError
     }
 
 }

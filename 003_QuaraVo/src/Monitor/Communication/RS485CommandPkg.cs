@@ -23,7 +23,7 @@ namespace QuaraVo
             sendData.Add((byte)subAddress);
             sendData.Add((byte)command);
             sendData.AddRange(data);
-            byte db = Calculation.CheckedXOR(sendData.ToArray(), 0);
+            byte db = ComFuncation.CheckedXOR(sendData.ToArray(), 0);
             sendData.Add(db);
             return sendData.ToArray();
         }
@@ -42,7 +42,7 @@ namespace QuaraVo
             try
             {
                 int length = data.Length;
-                byte xorb = Calculation.CheckedXOR(data, 1);
+                byte xorb = ComFuncation.CheckedXOR(data, 1);
                 //XORCHECK
                 if (data[length - 1] == xorb)
                 {

@@ -10,6 +10,9 @@ namespace QuaraVo
         /// </summary>
         RS485=0,
 
-        CAN = 1
+        CAN = 1,
+
+        Net = RS485,
+        Serial = CAN
     }
 }

@@ -94,6 +94,11 @@ namespace QuaraVo
             this.IsBatch = isBatch;
         }
 
+        public SendCommand(int tabIndex, IProtocol cmd, int index, object obj, OperType type, FrmTypeEnum frmtype)
+            : this(tabIndex, cmd, index, obj, type, frmtype, 0)
+        {
+        }
+
         public SendCommand()
         {
 

@@ -1,0 +1,6 @@
+namespace QuaraVo.data
+{
+    public class TDefaultCodes
+    {
+    }
+}
