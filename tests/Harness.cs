@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -21,6 +22,8 @@ namespace RWTools.Tests
             //the program joins ApplicationBase and file names as the exe's own domain gives it: with a separator at the end
             AppDomainSetup setup = (AppDomainSetup)typeof(AppDomain).GetMethod("getSetup", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AppDomain.CurrentDomain, null);
             setup.ApplicationBase = setup.ApplicationBase.TrimEnd('/') + "/";
+            File.Copy(Path.Combine(Drive.Root, "config/parameter.xls"), setup.ApplicationBase + "config/parameter.xls", true);
+            File.Delete(setup.ApplicationBase + "cfg.bin");
             ManualResetEvent ready = new ManualResetEvent(false);
             Exception error = null;
             frmRW form = null;
@@ -37,7 +40,7 @@ namespace RWTools.Tests
                     ready.Set();
                     return;
                 }
-                form.Load += (s, e) => ready.Set();
+                form.Shown += (s, e) => ready.Set();
                 Application.Run(form);
             });
             thread.SetApartmentState(ApartmentState.STA);
@@ -80,8 +83,8 @@ namespace RWTools.Tests
             Run(() => b.PerformClick());
         }
 
-        /// <summary>Clicks a button while answering the message box it raises.</summary>
-        public static void Click(string button, DialogResult answer)
+        /// <summary>Runs a UI action while answering the message box it raises.</summary>
+        public static void Answer(DialogResult answer, Action action)
         {
             using (new System.Threading.Timer(_ => Main.BeginInvoke((Action)(() =>
             {
@@ -89,8 +92,13 @@ namespace RWTools.Tests
                     f.DialogResult = answer;
             })), null, 300, 300))
             {
-                Click(button);
+                action();
             }
+        }
+
+        public static void Click(string button, DialogResult answer)
+        {
+            Answer(answer, () => Click(button));
         }
 
         public static string Log
@@ -131,13 +139,24 @@ namespace RWTools.Tests
     {
         Process socat, drive;
         string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        /// <summary>What the stand-in printed: one line a request it answered.</summary>
+        public List<string> Requests = new List<string>();
         public string Port { get { return Path.Combine(dir, "ttyRW"); } }
+
+        public static string Root
+        {
+            get
+            {
+                string root = AppDomain.CurrentDomain.BaseDirectory;
+                while (!Directory.Exists(Path.Combine(root, "stubs")))
+                    root = Path.GetDirectoryName(root.TrimEnd('/'));
+                return root;
+            }
+        }
 
         public Drive(params string[] registers)
         {
-            string stubs = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(stubs, "stubs")))
-                stubs = Path.GetDirectoryName(stubs.TrimEnd('/'));
+            string stubs = Root;
             Directory.CreateDirectory(dir);
             socat = Process.Start(new ProcessStartInfo("socat", string.Format("pty,raw,echo=0,link={0}/ttyDRIVE pty,raw,echo=0,link={0}/ttyRW", dir)) { UseShellExecute = false });
             for (int i = 0; i < 50 && !File.Exists(Port); i++)
@@ -149,6 +168,18 @@ namespace RWTools.Tests
                 RedirectStandardOutput = true
             });
             drive.StandardOutput.ReadLine();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = drive.StandardOutput.ReadLine()) != null)
+                    lock (Requests) Requests.Add(line);
+            }) { IsBackground = true }.Start();
+        }
+
+        public int Count(string request)
+        {
+            lock (Requests)
+                return Requests.Count(r => r != null && r.StartsWith(request));
         }
 
         public void Set(string register)

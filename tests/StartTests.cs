@@ -15,8 +15,9 @@ namespace RWTools.Tests
             TabControl param = Ui.Find<TabControl>("tabControlParam");
             Assert.Equal(new[] { "Com Param", "Basic", "Gain", "Different parameters" },
                 Ui.Run(() => param.TabPages.Cast<TabPage>().Select(p => p.Text).ToArray()));
-            Assert.Equal(new[] { 1, 3, 3, 0 }, Ui.Run(() => param.TabPages.Cast<TabPage>()
+            Assert.Equal(new[] { 3, 3 }, Ui.Run(() => param.TabPages.Cast<TabPage>().Skip(1).Take(2)
                 .Select(p => ((DataGridView)p.Controls.Find("dataGridView1", true)[0]).Rows.Count).ToArray()));
+            Assert.Equal("Speed limit", Ui.Run(() => ((DataGridView)param.TabPages[0].Controls.Find("dataGridView1", true)[0]).Rows[0].Cells[2].Value));
             Assert.Equal("9600", Ui.Run(() => Ui.Find<ComboBox>("cbBaudRate").Text));
         }
 

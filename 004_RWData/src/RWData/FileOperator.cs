@@ -125,7 +125,7 @@ namespace DriveData
                 }
             }
             fs.Close();
-            return null;
+            return lines.ToDictionary(kv => kv.Key, kv => kv.Value.Select(int.Parse).ToArray());
         }
 
         public List<string> ReadList()

@@ -485,7 +485,7 @@ namespace RWTools
             CommuncateManager comm = CommuncateManager.Create();
             comm.DelegateResult -= new CommuncateManager.ResponseResult(responseResult);
 
-            foreach (TabPage page in tabControlParam.TabPages)
+            foreach (TabPage page in new System.Collections.ArrayList(tabControlParam.TabPages))
             {
                 UserDataGridView userGrid = (UserDataGridView)page.Controls[0];
                 if (userGrid.getTabIndex() != 0)
