@@ -67,6 +67,18 @@ namespace RWTools
             btnConnect.Text = comm.getConnect() > 0 ? "Disconnect" : "Connect";
         }
 
+        //关闭前断开通讯，通讯线程不再回调已关闭的页面
+        private void frmRW_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            CommuncateManager comm = CommuncateManager.Create();
+            if (comm.getConnect() > 0)
+            {
+                btnConnect_Click(sender, e);
+            }
+            comm.DelegateResult = null;
+            comm.DelegateRealResult = null;
+        }
+
         //显示消息，通讯线程的消息转到界面线程
         private void showmessage(string msg, int index)
         {
@@ -169,6 +181,7 @@ namespace RWTools
             this.Controls.Add(this.panelConnect);
             this.Name = "frmRW";
             this.Text = "frmRW";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmRW_FormClosing);
             this.ResumeLayout(false);
 
         }
