@@ -1,4 +1,5 @@
 using System;
+using QuaraVo.comm.modelbus;
 
 namespace QuaraVo
 {
@@ -29,19 +30,13 @@ namespace QuaraVo
         /// <returns></returns>
         public byte[] Encoder()
         {
+            if (Type == 1)
+            {
+                return new CmdCANWrite { Number = Number, Address = Address, Value = Value }.Encoder();
+            }
             byte[] cmd = new byte[8];
             int index = 0;
             cmd[index++] = (byte)Number;
-            if (Type == 1)
-            {
-                //can
-                cmd[index++] = 0x16;
-                cmd[index++] = (byte)(Address & 0xff);
-                cmd[index++] = (byte)(Address >> 8);
-                cmd[index++] = (byte)(Value & 0xff);
-                cmd[index++] = (byte)(Value >> 8);
-                return cmd;
-            }
             cmd[index++] = 0x06;
             cmd[index++] = (byte)(Address >> 8);
             cmd[index++] = (byte)(Address & 0xff);
@@ -60,25 +55,20 @@ namespace QuaraVo
         /// <returns></returns>
         public object Decoder(byte[] data, DataSignal signal)
         {
+            if (Type == 1)
+            {
+                CmdCANWrite can = new CmdCANWrite { Address = Address };
+                can.Decoder(data, signal);
+                Number = can.Number;
+                CommId = can.CommId;
+                Address = can.Address;
+                Value = can.Value;
+                return this;
+            }
             int length = data.Length;
             if (length <= 4)
             {
                 throw new Exception("解析报文长度不够");
-            }
-            if (Type == 1)
-            {
-                Number = data[0];
-                CommId = data[1];
-                if (CommId == 0x96)
-                {
-                    Value = -1;
-                }
-                else
-                {
-                    Address = ComFuncation.getLowHeight(data, 2);
-                    Value = ComFuncation.getLowHeight(data, 4);
-                }
-                return this;
             }
             //CRC 校验
             byte[] check = ComFuncation.getCheckCRC(data);
