@@ -43,6 +43,12 @@ namespace RWTools.Tests
             List<SelectedChannels> channels = config.ChannelSelecteds;
             channels[0].ChannelName = "speed";
             channels[0].ChannelCorlor = "1,2,3";
+            channels[1].ChannelSelectedId = 2;
+            channels[1].IsAddress = 1;
+            channels[1].AddressValue = "2100";
+            channels[1].MoveSize = 3;
+            channels[1].Bits = 1;
+            channels[1].Mininum = -5;
             xml.SaveChannels(channels, "20");
 
             config = xml.ReadCommonCofig();
@@ -54,6 +60,8 @@ namespace RWTools.Tests
             Assert.Equal("120,121", config.RealCode);
             Assert.Equal("speed", config.ChannelSelecteds[0].ChannelName);
             Assert.Equal(2, config.ChannelSelecteds[0].CHCorlor.G);
+            SelectedChannels saved = config.ChannelSelecteds[1];
+            Assert.Equal(new object[] { 2, 1, "2100", 3, 1, -5.0 }, new object[] { saved.ChannelSelectedId, saved.IsAddress, saved.AddressValue, saved.MoveSize, saved.Bits, saved.Mininum });
             Assert.Equal(20, config.SpanTime);
         }
 
@@ -61,13 +69,13 @@ namespace RWTools.Tests
         public void FileOperatorReadReturnsTheColumnsSaveWrote()
         {
             FileOperator file = new FileOperator(temp("data.txt"));
-            file.Save(new Dictionary<string, int[]> { { "speed", new[] { 1, -2, 3 } }, { "torque", new[] { 40, 50 } } });
+            file.Save(new Dictionary<string, int[]> { { "speed", new[] { 1, -2 } }, { "torque", new[] { 40, 50, 60 } } });
 
             Dictionary<string, int[]> read = file.Read();
 
             Assert.Equal(new[] { "speed", "torque" }, read.Keys);
-            Assert.Equal(new[] { 1, -2, 3 }, read["speed"]);
-            Assert.Equal(new[] { 40, 50 }, read["torque"]);
+            Assert.Equal(new[] { 1, -2 }, read["speed"]);
+            Assert.Equal(new[] { 40, 50, 60 }, read["torque"]);
         }
 
         [Fact]

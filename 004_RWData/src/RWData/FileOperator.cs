@@ -114,7 +114,7 @@ namespace DriveData
                 }
                 for (int i = 1; i < dat.Count; i++)
                 {
-                    string[] dataLine = dat[i].Trim().Split(new char[] { '\t' });
+                    string[] dataLine = dat[i].TrimEnd().Split(new char[] { '\t' });
                     for (int j = 0; j < dataLine.Length; j++)
                     {
                         if (!String.IsNullOrEmpty(dataLine[j]))

@@ -118,6 +118,9 @@ namespace DriveData
             {
                 SelectedChannels info = chhs[i];
                 XmlNode node = root.ChildNodes[i];
+                foreach (string attName in new string[] { "selectChannelId", "bAddress", "addressValue", "moveSize", "bit32", "min" })
+                    if (node.Attributes[attName] == null)   //默认节点没有这些属性
+                        node.Attributes.Append(createXmlAttribute(xmlDoc, attName, ""));
                 int elen = node.Attributes.Count;
                 for (int j = 0; j < elen; j++)
                 {
