@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
+using System.Threading.Tasks;
 using DriveData;
 using QuaraVo;
 using QuaraVo.comm.modelbus;
@@ -120,6 +121,7 @@ namespace RWTools.Tests
             Assert.Equal(6, ComFuncation.CheckedSum(new byte[] { 1, 2, 3, 250 }, 1));
             Assert.Equal(7, ComFuncation.CheckedXOR(new byte[] { 1, 2, 4, 8 }, 1));
             Assert.Equal("FD", new ComFuncation().getLRC("0102"));
+            Assert.Equal("7E", new ComFuncation().getLRC("1103006B0003"));
         }
 
         [Fact]
@@ -130,18 +132,20 @@ namespace RWTools.Tests
             Assert.Equal(8, comm.DataBit);
             Assert.Equal(Parity.Odd, comm.iParity);
             Assert.Equal(StopBits.Two, comm.StopBit);
-            Assert.Equal(5, comm.GetCombination());
+            Assert.Equal(4, comm.GetCombination());
 
             comm.DataType = "1";
             comm.Change();
             Assert.Equal(Parity.Even, comm.iParity);
             Assert.Equal(StopBits.One, comm.StopBit);
 
-            comm.StopBit = StopBits.None;
-            Assert.Equal(1, comm.GetCombination());
-            comm.iParity = Parity.None;
-            comm.StopBit = StopBits.Two;
-            Assert.Equal(3, comm.GetCombination());
+            //each data format (CommonValues.DataType) gives back its own index
+            for (int type = 0; type < CommonValues.DataType.Length; type++)
+            {
+                comm.DataType = type.ToString();
+                comm.Change();
+                Assert.Equal(type, comm.GetCombination());
+            }
         }
 
         [Fact]
@@ -166,6 +170,21 @@ namespace RWTools.Tests
             Assert.Equal("second", queue.Dequeue());
             queue.Delete("third");
             Assert.Equal(0, queue.Count);
+
+            //deleting what is not queued neither blocks nor takes a queued item's turn
+            Assert.True(Task.Run(() => queue.Delete("missing")).Wait(1000));
+            queue.Enqueue("fourth");
+            queue.Delete("missing");
+            Assert.True(Task.Run(() => queue.Dequeue()).Wait(1000));
+
+            //after Clear a consumer waits for the next item
+            queue.Enqueue("a");
+            queue.Enqueue("b");
+            queue.Clear();
+            Task<string> next = Task.Run(() => queue.Dequeue());
+            Assert.False(next.Wait(300));
+            queue.Enqueue("c");
+            Assert.Equal("c", next.Result);
         }
 
         [Fact]

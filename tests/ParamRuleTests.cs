@@ -38,6 +38,8 @@ namespace RWTools.Tests
             Assert.Equal(-5m, param(10, 1).setRatioValue("-5"));
             Assert.Equal(255m, param(2, 1).setRatioValue("FF"));
             Assert.Equal(5m, param(1, 1).setRatioValue("101"));
+            Assert.Equal(70000, param(12, 1).getIntValue("70000"));
+            Assert.Equal(70000, param(14, 1).getIntValue("70000"));
             Assert.Equal(15, param(0, 0.1m).getIntValue("1.5"));
             Assert.Equal(1, param(100, 1, "Position", "Speed").getIntValue("Speed"));
 
@@ -45,6 +47,11 @@ namespace RWTools.Tests
             current.select = "2.5";
             Assert.Equal(25, current.getIntValue(true, "9"));
             Assert.Equal(90, current.getIntValue(false, "9"));
+
+            //a binary value is shown low bit first and written back as the same raw value
+            Param bits = param(1, 1);
+            Assert.Equal("10100000", bits.getRatioValue(5));
+            Assert.Equal(5, bits.getIntValue(true, ""));
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using QuaraVo;
 using Xunit;
 
@@ -76,6 +77,13 @@ namespace RWTools.Tests
             Assert.Equal(65534m * 0.5m, values[0].Value2);
             Assert.Equal(-1m, values[0].Value3);
             Assert.Equal((decimal)0x80010001L, values[0].Value4);
+
+            //no channel to read: no records, and the call returns
+            DataSignal none = new DataSignal();
+            none.Signals.Add(new MySignal(1, MyMarkType.Yes, MyDataType.None, 1, ModelIndexEnum.Daer));
+            Task<object> decoded = Task.Run(() => new RequestRSCmd().Decoder(data, none));
+            Assert.True(decoded.Wait(2000));
+            Assert.Empty((List<FrequencyResponse>)decoded.Result);
         }
 
         static byte[] withCrc(params byte[] data)

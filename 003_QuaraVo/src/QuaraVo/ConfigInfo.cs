@@ -58,7 +58,10 @@ namespace QuaraVo
       
         public ConfigInfo(String name, List<SelectedChannels> selChannels, CommParamter param, ChartData data)
         {
-
+            _ComName = name;
+            _SelectedChannels = selChannels;
+            _Paramter = param;
+            _ChartData = data;
         }
 
         public ConfigInfo()

@@ -349,9 +349,12 @@ namespace QuaraVo
                 case 0:
                 case 10:
                 case 11:
+                case 12:
+                case 14:
                 case 100: res = decimal.Parse(value); break;
                 case 2: res = int.Parse(value, System.Globalization.NumberStyles.HexNumber); break;
-                case 1: res = Convert.ToInt32(value,2); break;
+                case 1: char[] bits = value.ToCharArray(); Array.Reverse(bits); //显示时低位在前
+                    res = Convert.ToInt32(new string(bits),2); break;
                 
             }
             return  res;

@@ -74,17 +74,26 @@ namespace QuaraVo
         /// <param name="item"></param>
         public void Delete(T item)
         {
-            m_outSemaphore.WaitOne();
             lock (m_lockThis)
             {
-                m_queue.Remove(item);
+                if (m_queue.Contains(item) && m_outSemaphore.WaitOne(0))
+                {
+                    m_queue.Remove(item);
+                    m_inSemaphore.Release();
+                }
             }
-            m_inSemaphore.Release();
         }
 
         public void Clear()
         {
-            m_queue.Clear();
+            lock (m_lockThis)
+            {
+                while (m_outSemaphore.WaitOne(0))
+                {
+                    m_queue.RemoveFirst();
+                    m_inSemaphore.Release();
+                }
+            }
         }
 
 

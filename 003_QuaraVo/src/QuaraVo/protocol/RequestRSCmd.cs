@@ -87,6 +87,7 @@ namespace QuaraVo
                     while (index < Count)
                     { 
                      FrequencyResponse fr = new FrequencyResponse();
+                        int start = index;
                         foreach (QuaraVo.MySignal sign in signal.Signals)
                         {
                             if (sign.DataType == MyDataType.None)
@@ -116,6 +117,8 @@ namespace QuaraVo
                             }
 
                         }
+                        if (index == start)   //没有可解析的通道
+                            break;
 
                         fr.recordTicks = DateTime.Now.Ticks;
 

@@ -50,10 +50,10 @@ namespace QuaraVo
             for (int i = 0; i < length; i = i + 2)
             {
                 string data = str.Substring(i, 2);
-                sum += System.Convert.ToInt32(data);
+                sum += System.Convert.ToInt32(data, 16);
             }
-            if (sum >= 16)
-                sum = sum % 16;
+            if (sum >= 256)
+                sum = sum % 256;
             sLRC = System.Convert.ToInt32((~sum + 1)).ToString("X");
             if (sLRC.Length > 2)
                 sLRC = sLRC.Substring(sLRC.Length - 2, 2);

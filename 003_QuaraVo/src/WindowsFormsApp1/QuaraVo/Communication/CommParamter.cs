@@ -100,8 +100,8 @@ namespace QuaraVo
 
             if (this.DataBit == 8)
             {
-                if (this.StopBit == System.IO.Ports.StopBits.None)
-                {//停止位为零
+                if (this.StopBit == System.IO.Ports.StopBits.One)
+                {//停止位为一
 
                     if (this.iParity == System.IO.Ports.Parity.None)//
                     {//无校验
@@ -124,11 +124,11 @@ namespace QuaraVo
                     }
                     else if (this.iParity == System.IO.Ports.Parity.Odd)
                     {
-                        comfactory = 5;
+                        comfactory = 4;
                     }
                     else if (this.iParity == System.IO.Ports.Parity.Even)
                     {
-                        comfactory = 4;
+                        comfactory = 5;
                     }
                 }
             }
