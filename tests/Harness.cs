@@ -83,17 +83,22 @@ namespace RWTools.Tests
             Run(() => b.PerformClick());
         }
 
-        /// <summary>Runs a UI action while answering the message box it raises.</summary>
-        public static void Answer(DialogResult answer, Action action)
+        /// <summary>Runs a UI action while answering the message boxes it raises; returns how many there were.</summary>
+        public static int Answer(DialogResult answer, Action action)
         {
+            HashSet<Form> answered = new HashSet<Form>();
             using (new System.Threading.Timer(_ => Main.BeginInvoke((Action)(() =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                {
                     f.DialogResult = answer;
+                    answered.Add(f);
+                }
             })), null, 300, 300))
             {
                 action();
             }
+            return answered.Count;
         }
 
         public static void Click(string button, DialogResult answer)

@@ -64,12 +64,12 @@ namespace RWTools.Tests
             Ui.Call(user, "dataGridView1_CellEndEdit", rows, new DataGridViewCellEventArgs(3, row));
         }
 
-        static void menu(string tab, string item, int row = -1)
+        static int menu(string tab, string item, params int[] selected)
         {
             UserDataGridView user = grid(tab);
             DataGridView rows = user.getDataGridView();
-            Ui.Run(() => { rows.ClearSelection(); if (row >= 0) rows.Rows[row].Selected = true; });
-            Ui.Answer(DialogResult.Yes, () => Ui.Call(user, item, null, EventArgs.Empty));
+            Ui.Run(() => { rows.ClearSelection(); foreach (int row in selected) rows.Rows[row].Selected = true; });
+            return Ui.Answer(DialogResult.Yes, () => Ui.Call(user, item, null, EventArgs.Empty));
         }
 
         [Fact]
@@ -114,6 +114,9 @@ namespace RWTools.Tests
         [Fact]
         public void WriteTheCurrentTabThenAllTabs()
         {
+            //with the link down, restoring a page's defaults warns once: the question and one warning
+            Assert.Equal(2, menu("Basic", "tsMenuItemIniAll_Click"));
+
             using (Drive drive = new Drive("0100=0", "0101=0", "0102=0", "0200=0", "0201=0", "0202=0", "210A=0"))
             {
                 Ui.Connect(drive.Port);
@@ -126,6 +129,11 @@ namespace RWTools.Tests
                 Assert.True(Ui.WaitFor(() => drive.Count("06 0201 25 ") == 1 && progress() == null), Ui.Log);
                 Assert.Equal(0, drive.Count("06 0202"));
                 Assert.Equal(1, drive.Count("06 0200 40 "));
+
+                //restoring the defaults of selected rows passes over the read-only Firmware version
+                menu("Gain", "tsipMenuItemIniRows_Click", 1, 2);
+                Assert.True(Ui.WaitFor(() => drive.Count("06 0201 25 ") == 2), Ui.Log);
+                Assert.Equal(0, drive.Count("06 0202"));
             }
         }
 

@@ -620,6 +620,7 @@ namespace DataGridCtrl
                     if (param.read == 4)   //只读参数
                     {
                         MessageBox.Show("Read-only parameters cannot be written");
+                        continue;
                     }
                     int check = isSendWrite(row, param.init, true);  //发送设置，是否相同
                     if (check == 0)
@@ -700,6 +701,8 @@ namespace DataGridCtrl
                     rowList.Add(row);
                     valueList.Add(value);
                 }
+                else
+                    break;
             }
             if (DelegateSendCmd != null)
             {
