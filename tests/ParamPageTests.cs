@@ -220,9 +220,18 @@ namespace RWTools.Tests
             using (FileStream file = File.Create(exported))
                 workbook.Write(file);
 
+            //the default save keeps each parameter's address prefix
+            Param speed = config.getFunctions().Function.First(f => f.index == 1).Param[1];
+            speed.EEPROM = "1000";
+            string defaults = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            Assert.True(config.saveFunctions(defaults, true));
+            speed.EEPROM = "";
+            Assert.Contains("<EEPROM>1000</EEPROM>", File.ReadAllText(defaults));
+
             try
             {
                 Assert.NotNull(config.analyzeExcel(exported));
+                Assert.Equal(3, config.getFaultComments().Count);
                 Assert.Equal(1, config.setPath(exported));
                 Ui.Call(page, "updateFunction");
                 TabControl tabs = Ui.Find<TabControl>("tabControlParam");

@@ -211,10 +211,12 @@ namespace RWTools
             {
                 return bNoWait;
             }
-            for (int i = 0; i < m_RealSendCommand.Count; i++)
+            List<SendCommand> realCommands;
+            lock (m_RealSendCommand) realCommands = m_RealSendCommand.ToList();
+            for (int i = 0; i < realCommands.Count; i++)
             {
                 bNoWait = true;
-                SendCommand send = m_RealSendCommand[i];
+                SendCommand send = realCommands[i];
                 List<Param> pList = send.Tag as List<Param>;
                 List<Param> newPlist = new List<Param>();
                 int count = pList.Count;
@@ -258,7 +260,7 @@ namespace RWTools
                     bool bFlag = false;
                     if (send.FrmType == FrmTypeEnum.StopFrm)
                     {
-                        m_RealSendCommand.RemoveAt(i);
+                        lock (m_RealSendCommand) m_RealSendCommand.Remove(send);
                         bFlag = true;
                     }
 
@@ -384,7 +386,7 @@ namespace RWTools
             excute.CloseStatus(Excute.Close); 
 
             this.m_CommandList.Clear();
-            this.m_RealSendCommand.Clear();
+            lock (m_RealSendCommand) this.m_RealSendCommand.Clear();
             System.Threading.Thread.Sleep(200);
 
             
@@ -524,23 +526,26 @@ namespace RWTools
         internal void AddToCommand(FrmTypeEnum frmTypeEnum,int tabIndex, OperType operType, List<Param> m_ParamList)
         {
             m_IsWaitSleep = false;
-            if (operType == OperType.BreakFrm && frmTypeEnum == FrmTypeEnum.RealFrm)
+            lock (m_RealSendCommand)
             {
-                this.m_RealSendCommand.Clear();
-                
-            }
-            else
-            {
-                foreach (SendCommand send in m_RealSendCommand)
+                if (operType == OperType.BreakFrm && frmTypeEnum == FrmTypeEnum.RealFrm)
                 {
-                    if (send.FrmType == frmTypeEnum)
-                    {
-                        m_RealSendCommand.Remove(send);
-                        break;
-                    }
+                    this.m_RealSendCommand.Clear();
+                    
                 }
-                this.m_RealSendCommand.Add(new SendCommand(tabIndex, null, 0, m_ParamList,
-                                                       operType, frmTypeEnum));
+                else
+                {
+                    foreach (SendCommand send in m_RealSendCommand)
+                    {
+                        if (send.FrmType == frmTypeEnum)
+                        {
+                            m_RealSendCommand.Remove(send);
+                            break;
+                        }
+                    }
+                    this.m_RealSendCommand.Add(new SendCommand(tabIndex, null, 0, m_ParamList,
+                                                           operType, frmTypeEnum));
+                }
             }
         }
 

@@ -236,6 +236,7 @@ namespace RWTools
                             groupName = "Group：" + sheet.SheetName;
                             if (sheet.SheetName.CompareTo("Fault") == 0)
                             {//故障
+                                m_FaultComment.Clear();
                                 for (int row = sheet.FirstRowNum; row < sheet.LastRowNum + 1; row++)
                                 {
                                     TFaultComment faultComment = new TFaultComment();
@@ -864,6 +865,7 @@ namespace RWTools
                         newParam.run = param.run;
                         newParam.select = param.select;
                         newParam.unit = param.unit;
+                        newParam.EEPROM = param.EEPROM;
                         newParams.Add(newParam);
                     }
                     newFun.Param = newParams;
