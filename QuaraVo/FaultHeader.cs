@@ -6,68 +6,68 @@ namespace QuaraVo
     //故障控制
     public class FaultHeader
     {
-        private Name deleteF;
+        private Name name;
         public Name Name
         {
-            get { return deleteF; }
-            set { deleteF = value; }
+            get { return name; }
+            set { name = value; }
         }
-        private Code addF;
+        private Code code;
         public Code Code
         {
-            get { return addF; }
-            set { addF = value; }
+            get { return code; }
+            set { code = value; }
         }
     }
     //名称表达
     public class Name
     {
-        private string deleteFWidth;
+        private string _width;
         public string width
         {
-            get { return deleteFWidth; }
-            set { deleteFWidth = value; }
+            get { return _width; }
+            set { _width = value; }
         }
-        private string deleteFText;
+        private string _text;
         public string text
         {
-            get { return deleteFText; }
-            set { deleteFText = value; }
+            get { return _text; }
+            set { _text = value; }
         }
     }
     //编码表达
     public class Code 
     {
-        private string deletefFirst;
+        private string _first;
         public string first
         {
-            get { return deletefFirst; }
-            set { deletefFirst = value; }
+            get { return _first; }
+            set { _first = value; }
         }
-        private string deleteFText;
+        private string _text;
 
         public string text
         {
-            get { return deleteFText; }
-            set { deleteFText = value; }
+            get { return _text; }
+            set { _text = value; }
         }
     }
     //输入输出
     public class InOutput
     {
-        private string deleteInput;
+        private string input;
 
         public string Input
         {
-            get { return deleteInput; }
-            set { deleteInput = value; }
+            get { return input; }
+            set { input = value; }
         }
-        private string deleteOutput;
+        private string output;
 
         public string Output
         {
-            get { return deleteOutput; }
-            set { deleteOutput = value; }
+            get { return output; }
+            set { output = value; }
         }
     }
     //监控参数
@@ -107,25 +107,25 @@ namespace QuaraVo
     //功能函数
     public class Function
     {
-        private int deleteIndex;
+        private int _index;
         public int index
         {
-            get { return deleteIndex; }
-            set { deleteIndex = value; }
+            get { return _index; }
+            set { _index = value; }
         }
-        private string deleteName;
+        private string _name;
 
         public string name
         {
-            get { return deleteName; }
-            set { deleteName = value; }
+            get { return _name; }
+            set { _name = value; }
         }
-        private int deleteRead;
+        private int _read;
 
         public int read
         {
-            get { return deleteRead; }
-            set { deleteRead = value; }
+            get { return _read; }
+            set { _read = value; }
         }
 
         public List<Param> Param = new List<Param>();
@@ -135,110 +135,110 @@ namespace QuaraVo
     //参数类
     public class Param
     {
-        private int deleteIndex;
+        private int _index;
 
         public int index
         {
-            get { return deleteIndex; }
-            set { deleteIndex = value; }
+            get { return _index; }
+            set { _index = value; }
         }
-        private string deleteName;
+        private string _name;
 
         public string name
         {
-            get { return deleteName; }
-            set { deleteName = value; }
+            get { return _name; }
+            set { _name = value; }
         }
-        private string deleteAddr;
+        private string _address;
 
         public string address
         {
-            get { return deleteAddr; }
-            set { deleteAddr = value; }
+            get { return _address; }
+            set { _address = value; }
         }
-        private decimal deleteRatio;
+        private decimal _ratio;
 
         public decimal ratio
         {
-            get { return deleteRatio; }
-            set { deleteRatio = value; }
+            get { return _ratio; }
+            set { _ratio = value; }
         }
-        private int deleteRead;
+        private int _read;
 
         public int read
         {
-            get { return deleteRead; }
-            set { deleteRead = value; }
+            get { return _read; }
+            set { _read = value; }
         }
-        private int deleteHex;
+        private int _hex;
 
         public int hex
         {
-            get { return deleteHex; }
-            set { deleteHex = value; }
+            get { return _hex; }
+            set { _hex = value; }
         }
-        private string deleteUnit;
+        private string _unit;
 
         public string unit
         {
-            get { return deleteUnit; }
-            set { deleteUnit = value; }
+            get { return _unit; }
+            set { _unit = value; }
         }
-        private string deleteSelect;
+        private string _select;
         public string select
         {
-            get { return deleteSelect; }
-            set { deleteSelect = value; }
+            get { return _select; }
+            set { _select = value; }
         }
         public List<Mselect> Mselect = new List<Mselect>();
-        private string deleteInit;
+        private string _init;
 
         public string init
         {
-            get { return deleteInit; }
-            set { deleteInit = value; }
+            get { return _init; }
+            set { _init = value; }
         }
-        private string deleteMin;
+        private string _min;
 
         public string min
         {
-            get { return deleteMin; }
-            set { deleteMin = value; }
+            get { return _min; }
+            set { _min = value; }
         }
-        private string deleteMax;
+        private string _max;
 
         public string max
         {
-            get { return deleteMax; }
-            set { deleteMax = value; }
+            get { return _max; }
+            set { _max = value; }
         }
-        private string deleteRun;
+        private string _run;
 
         public string run
         {
-            get { return deleteRun; }
-            set { deleteRun = value; }
+            get { return _run; }
+            set { _run = value; }
         }
-        private string deleteRemark;
+        private string _remark;
 
         public string remark
         {
-            get { return deleteRemark; }
-            set { deleteRemark = value; }
+            get { return _remark; }
+            set { _remark = value; }
         }
-        private string deleteImage;
+        private string _image;
 
         public string image
         {
-            get { return deleteImage; }
-            set { deleteImage = value; }
+            get { return _image; }
+            set { _image = value; }
         }
-        private string deleteEEPROM;
+        private string _EEPROM;
 
         public string EEPROM
         {
-            get { return deleteEEPROM; }
-            set { deleteEEPROM = value; }
+            get { return _EEPROM; }
+            set { _EEPROM = value; }
         }
 
        public string getHex()
@@ -266,14 +266,14 @@ namespace QuaraVo
        public string getSelectName()
        {
            foreach (Mselect s in Mselect)
-               if (s.index == int.Parse(deleteSelect))
+               if (s.index == int.Parse(_select))
                    return s.text;
            return"";
        }
 
        public bool getDiff()
        {
-           if(deleteSelect.Trim().CompareTo(init.Trim())==0)
+           if(_select.Trim().CompareTo(init.Trim())==0)
                return false;
            return true;
        }
@@ -308,9 +308,9 @@ namespace QuaraVo
         if (!string.IsNullOrEmpty(str))
         {
             if (Mselect.Count > 0)
-                deleteSelect = value.ToString();
+                _select = value.ToString();
             else
-                deleteSelect = str;
+                _select = str;
         }
         return str;
         }
@@ -397,19 +397,19 @@ namespace QuaraVo
     //元素类
     public class Mselect
     {
-        private int deleteIndex;
+        private int _index;
 
         public int index
         {
-            get { return deleteIndex; }
-            set { deleteIndex = value; }
+            get { return _index; }
+            set { _index = value; }
         }
-        private string deleteText;
+        private string _text;
 
         public string text
         {
-            get { return deleteText; }
-            set { deleteText = value; }
+            get { return _text; }
+            set { _text = value; }
         }
     }
     //我的item类型
