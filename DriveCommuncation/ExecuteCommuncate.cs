@@ -28,7 +28,7 @@ namespace DriveCommuncation
         private int m_CommFlag = -1;
         private bool m_bExist = false;
 
-        private Excute m_Excute = Excute.normal;
+        private Excute m_Excute = Excute.Normal;
 
         public static ExecuteCommuncate Create()
         {
@@ -55,7 +55,7 @@ namespace DriveCommuncation
         /// <returns></returns>
         public int Open(CommParamter paramter,int [] timeout)
         {
-            m_Excute = Excute.normal;
+            m_Excute = Excute.Normal;
             int iRtn = 0;
 
             try
@@ -105,7 +105,7 @@ namespace DriveCommuncation
         /// <param name="excute"></param>
         public void CloseStatus(Excute excute)
         {
-            m_Excute = Excute.close;
+            m_Excute = Excute.Close;
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace DriveCommuncation
                     try
                     {
 
-                        if (m_Excute == Excute.close)
+                        if (m_Excute == Excute.Close)
                         {
                             break;
                         }

@@ -13,8 +13,7 @@ namespace QuaraVo
         Close=6,
         Continue=7,
 
-        normal,
-        close = Close,
+        Normal,
         //ExecuteCommuncate 通讯标志
         Invalid = -1,
         Real = 0,

@@ -52,12 +52,7 @@ namespace QuaraVo
         zj_can,
         StopFrm,
         measure,
-        function,
-
-        PARAM_RW = ParamterRW,
-        zj_Common = ParamterRW,
-        zj_real = RealMonitor,
-        RealFrm = RealMonitor
+        function
     }
 
 }

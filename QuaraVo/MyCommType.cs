@@ -10,9 +10,6 @@ namespace QuaraVo
         /// </summary>
         RS485=0,
 
-        CAN = 1,
-
-        Net = RS485,
-        Serial = CAN
+        CAN = 1
     }
 }

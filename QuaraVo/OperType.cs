@@ -51,13 +51,7 @@ namespace QuaraVo
         /// <summary>
         /// 不显示
         /// </summary>
-        TYPE_NODEAL,
-
-        TYPE_READ = Read,
-        TYPE_WRITE = Write,
-        TYPE_WRITEEEPROM = WriteEeprom,
-        WriteInEeprom = WriteEeprom,
-        TYPE_SENDAGAIN = ConnectError
+        TYPE_NODEAL
     }
 
 }

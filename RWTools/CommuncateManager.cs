@@ -87,7 +87,7 @@ namespace RWTools
                             {
                                 send = m_CommandList.Dequeue();
 
-                                if (send.CmdType == OperType.WriteInEeprom || send.CmdType == OperType.WriteInEEP)
+                                if (send.CmdType == OperType.WriteEeprom || send.CmdType == OperType.WriteInEEP)
                                 {
                                     Thread.Sleep(TimeSpan.FromMilliseconds(150));
                                 }
@@ -296,7 +296,7 @@ namespace RWTools
             CommandResult re = new CommandResult();
             re.CmdType = cmd.CmdType;
 
-            if (this.m_CommParamter.CommType == (int)MyCommType.Serial 
+            if (this.m_CommParamter.CommType == (int)MyCommType.CAN 
                             && data[0] < 0xFE)
             {
                 if (cmd.SelectTabIndex == 9993 && (data[1] == 0x13 || data[1] == 0x93 || data[1] == 0x16 || data[1] == 0x96))
@@ -316,7 +316,7 @@ namespace RWTools
             re.SelectTabIndex = cmd.SelectTabIndex;
             re.IsBatch = cmd.IsBatch;
 
-            if (cmd.FrmType == FrmTypeEnum.RealFrm)
+            if (cmd.FrmType == FrmTypeEnum.RealMonitor)
             {
                 if (DelegateRealResult != null) DelegateRealResult(re);
             }
@@ -371,7 +371,7 @@ namespace RWTools
             m_CommParamter = comm;
             switch ((MyCommType)comm.CommType)
             {
-                case MyCommType.Net:
+                case MyCommType.RS485:
                     FunConfigParam param = FunConfigParam.Create();
                     m_Connect = excute.Open(comm,param.getTimeOut());
                     break;
@@ -393,7 +393,7 @@ namespace RWTools
             int re = 0;
             switch ((MyCommType)comm.CommType)
             {
-                case MyCommType.Net:
+                case MyCommType.RS485:
                     re = excute.Close(comm);
                     break;
             }
@@ -434,7 +434,7 @@ namespace RWTools
                         }
                         break;
                     case OperType.Write:
-                    case OperType.WriteInEeprom:
+                    case OperType.WriteEeprom:
                     case OperType.WriteInEEP:
                         CmdWrite write = new CmdWrite();
                         write.Address = getChangeAddress(param.address, type, param.EEPROM);
@@ -510,7 +510,7 @@ namespace RWTools
         private int getChangeAddress(string address, OperType type,string eeprom)
         {
             int cAddress = int.Parse(address.Trim(),System.Globalization.NumberStyles.HexNumber);
-            if (type == OperType.WriteInEeprom || type == OperType.WriteInEEP)
+            if (type == OperType.WriteEeprom || type == OperType.WriteInEEP)
             {
                 int ep = 0;
                 if (!string.IsNullOrEmpty(eeprom))
@@ -528,7 +528,7 @@ namespace RWTools
             m_IsWaitSleep = false;
             lock (m_RealSendCommand)
             {
-                if (operType == OperType.BreakFrm && frmTypeEnum == FrmTypeEnum.RealFrm)
+                if (operType == OperType.BreakFrm && frmTypeEnum == FrmTypeEnum.RealMonitor)
                 {
                     this.m_RealSendCommand.Clear();
                     

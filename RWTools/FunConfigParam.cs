@@ -625,10 +625,10 @@ namespace RWTools
             string key = "";
             switch (type)
             {
-                case FrmTypeEnum.zj_Common:
+                case FrmTypeEnum.ParamterRW:
                     updateFunction(value);
                     return 1;
-                case FrmTypeEnum.zj_real:
+                case FrmTypeEnum.RealMonitor:
                     key = "real";
                     break;
                 case FrmTypeEnum.zj_can:
@@ -643,10 +643,10 @@ namespace RWTools
             {
                 switch (type)
                 {
-                    case FrmTypeEnum.zj_Common:
+                    case FrmTypeEnum.ParamterRW:
                         m_ConfigParam.CommonCode = value;
                         break;
-                    case FrmTypeEnum.zj_real:
+                    case FrmTypeEnum.RealMonitor:
                         m_ConfigParam.RealCode = value;
                         break;
                     case FrmTypeEnum.zj_can:
@@ -714,9 +714,9 @@ namespace RWTools
         {
             switch (type)
             {
-                case FrmTypeEnum.zj_Common:
+                case FrmTypeEnum.ParamterRW:
                     return m_ConfigParam.CommonCode;
-                case FrmTypeEnum.zj_real:
+                case FrmTypeEnum.RealMonitor:
                     return m_ConfigParam.RealCode;
                 case FrmTypeEnum.zj_can:
                     return m_ConfigParam.can;

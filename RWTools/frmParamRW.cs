@@ -34,7 +34,7 @@ namespace RWTools
         public frmParamRW()
         {
             InitializeComponent();
-            m_frmType = FrmTypeEnum.PARAM_RW;
+            m_frmType = FrmTypeEnum.ParamterRW;
 
             inicolor();
 
@@ -83,7 +83,7 @@ namespace RWTools
                     case 0:
                         funConfig = FunConfigParam.Create();
                         Functions funtemp = funConfig.getFunctions(item.name, item.index);
-                        userDataGridViewCommon.AddData(FrmTypeEnum.PARAM_RW, m_Functions.type, m_Functions.Mproperty, funtemp.Function[0]);
+                        userDataGridViewCommon.AddData(FrmTypeEnum.ParamterRW, m_Functions.type, m_Functions.Mproperty, funtemp.Function[0]);
                         if (!bExist)
                         {
                             userDataGridViewCommon.DelegateSendCmd += new UserDataGridView.SendCmd(SendToCmd);
@@ -141,7 +141,7 @@ namespace RWTools
         private UserDataGridView createUserDataGridView(Function item)
         {
             UserDataGridView userDataGridView = new UserDataGridView();
-            userDataGridView.AddData(FrmTypeEnum.PARAM_RW, m_Functions.type, m_Functions.Mproperty, item);
+            userDataGridView.AddData(FrmTypeEnum.ParamterRW, m_Functions.type, m_Functions.Mproperty, item);
             userDataGridView.DelegateSendCmd += new UserDataGridView.SendCmd(SendToCmd);
             userDataGridView.DelegateShowMsg += new UserDataGridView.ShowMessage(showmessage);
             userDataGridView.DelegateModifyParams += new UserDataGridView.ModifyParams(modifyParams);
@@ -162,13 +162,13 @@ namespace RWTools
 
         int SendToCmd(int tabIndex, OperType type, List<DataGridViewRow> pList, List<string> valueList,bool bFirst, int isBatch)
         {
-            if (m_bEerpom && type == OperType.TYPE_WRITE)
+            if (m_bEerpom && type == OperType.Write)
             {
-                type = OperType.TYPE_WRITEEEPROM;
+                type = OperType.WriteEeprom;
             }
             
             CommuncateManager comm = CommuncateManager.Create();
-            return comm.AddToCommand(FrmTypeEnum.PARAM_RW, tabIndex, type, pList, valueList, bFirst, isBatch);
+            return comm.AddToCommand(FrmTypeEnum.ParamterRW, tabIndex, type, pList, valueList, bFirst, isBatch);
         }
 
         void modifyParams(List<Param> param, int index)
@@ -184,7 +184,7 @@ namespace RWTools
             }
 
             FunConfigParam funConfig = FunConfigParam.Create();
-            funConfig.setFunCodes(FrmTypeEnum.PARAM_RW, strbuilder.ToString());
+            funConfig.setFunCodes(FrmTypeEnum.ParamterRW, strbuilder.ToString());
         }
 
         bool connectStatus()
@@ -208,7 +208,7 @@ namespace RWTools
             try
             {
                 Thread.Sleep(100);
-                if (result.FrmType == FrmTypeEnum.PARAM_RW)
+                if (result.FrmType == FrmTypeEnum.ParamterRW)
                 {
                     byte[] data = result.Data;
                     if (data != null && data.Length > 0)
@@ -217,9 +217,9 @@ namespace RWTools
                         IProtocol cmd = null;
 
                         OperType type = result.CmdType;
-                        if (type == OperType.TYPE_WRITEEEPROM && m_bEerpom)
+                        if (type == OperType.WriteEeprom && m_bEerpom)
                         {
-                            type = OperType.TYPE_WRITE;
+                            type = OperType.Write;
                         }
 
                         switch (data[1])
@@ -247,7 +247,7 @@ namespace RWTools
                                     {
                                         if (data[0] == 0xFF)
                                         {
-                                            type = OperType.TYPE_SENDAGAIN;
+                                            type = OperType.ConnectError;
                                         }
                                         else if (data[0] == 0xFE)  //不显示
                                         {
@@ -260,7 +260,7 @@ namespace RWTools
                         DelegateShowResult showresult = new DelegateShowResult(showReturnResult);
                         this.Invoke(showresult, result.SelectTabIndex, cmd, row, type);
                     }
-                    if (result.IsBatch == 1 && (result.CmdType == OperType.TYPE_READ || result.CmdType == OperType.TYPE_WRITE) || result.SelectTabIndex == 10000)
+                    if (result.IsBatch == 1 && (result.CmdType == OperType.Read || result.CmdType == OperType.Write) || result.SelectTabIndex == 10000)
                     {
                         try
                         {
@@ -316,7 +316,7 @@ namespace RWTools
 
         void updateEepromList(OperType type, Param result)
         {
-            if (type == OperType.TYPE_WRITE)
+            if (type == OperType.Write)
             {
                 if (m_EepromParam.ContainsKey(result.index))
                 {
@@ -327,7 +327,7 @@ namespace RWTools
                     m_EepromParam.Add(result.index, result);
                 }
             }
-            else if (type == OperType.TYPE_WRITEEEPROM)
+            else if (type == OperType.WriteEeprom)
             {
                 if (m_EepromParam.ContainsKey(result.index))
                 {
@@ -396,7 +396,7 @@ namespace RWTools
             {
                 m_bmoreRead = false;
                 CommuncateManager comm = CommuncateManager.Create();
-                comm.CancelCommand(FrmTypeEnum.PARAM_RW, m_currentRW ? OperType.TYPE_WRITE : OperType.TYPE_READ);
+                comm.CancelCommand(FrmTypeEnum.ParamterRW, m_currentRW ? OperType.Write : OperType.Read);
             }
         }
 
@@ -420,7 +420,7 @@ namespace RWTools
             MethodInvoker mi = new MethodInvoker(createProcessBar);
             this.BeginInvoke(mi);
             Thread.Sleep(500);
-            return SendToCmd(10000, OperType.TYPE_WRITEEEPROM, rowList, valueList, true, 1);
+            return SendToCmd(10000, OperType.WriteEeprom, rowList, valueList, true, 1);
         }
 
         private void tsbtnbacthWriteall_Click(object sender, EventArgs e)

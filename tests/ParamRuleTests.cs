@@ -70,7 +70,7 @@ namespace RWTools.Tests
             {
                 Mproperty columns = FunConfigParam.Create().getFunctions().Mproperty;
                 UserDataGridView differ = new UserDataGridView();
-                differ.AddData(FrmTypeEnum.PARAM_RW, 0, columns, new Function { index = 1001, name = "Different parameters" });
+                differ.AddData(FrmTypeEnum.ParamterRW, 0, columns, new Function { index = 1001, name = "Different parameters" });
                 Param p = new Param { index = 7, name = "p", address = "0007", ratio = 1, select = "2", init = "1", min = "0", max = "9" };
                 differ.AddToDifferPage(new List<Param> { p }, true);
                 int added = differ.getDataGridView().Rows.Count;
