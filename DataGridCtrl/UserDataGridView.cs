@@ -135,11 +135,11 @@ namespace DataGridCtrl
             m_function = function;
             switch (function.index)
             {
-                case 0: //常用参数菜单
+                case CommonValues.CommonParam: //常用参数菜单
                     tsMenuItemCommon.Visible = false;
                     tsMenuItemDelete.Visible = true;
                     break;
-                case 1001: //单参数菜单
+                case CommonValues.DifferParam: //单参数菜单
                     tsMenuItemCommon.Visible = false;
                     tsMenuItemDelete.Visible = false;
                     break;
@@ -865,7 +865,7 @@ namespace DataGridCtrl
                  showLog(string.Format("Read the function code({0})：{1}", param.name, row.Cells[3].Value), 0);
             }
             bool bdiff = param.getDiff();
-            if (m_Index != 1001 && m_Index != 0)
+            if (m_Index != CommonValues.DifferParam && m_Index != CommonValues.CommonParam)
             {
                 if (DelegateAddDifferParams != null)
                 {

@@ -299,7 +299,7 @@ namespace RWTools
             if (this.m_CommParamter.CommType == (int)MyCommType.CAN 
                             && data[0] < 0xFE)
             {
-                if (cmd.SelectTabIndex == 9993 && (data[1] == 0x13 || data[1] == 0x93 || data[1] == 0x16 || data[1] == 0x96))
+                if (cmd.SelectTabIndex == CommonValues.AnyCmdPanel && (data[1] == 0x13 || data[1] == 0x93 || data[1] == 0x16 || data[1] == 0x96))
                 {
                     re.Data = data;
                 }

@@ -665,7 +665,7 @@ namespace RWTools
             {
                 for (int i = 0; i < m_Functions.Function.Count; i++)
                 {
-                    if (m_Functions.Function[i].index==0)
+                    if (m_Functions.Function[i].index==CommonValues.CommonParam)
                     { 
                         m_Functions.Function[i].Param.Clear();
                         break;
@@ -698,7 +698,7 @@ namespace RWTools
 
             for (int i = 0; i < m_Functions.Function.Count; i++)
             {
-                if (m_Functions.Function[i].index==0)
+                if (m_Functions.Function[i].index==CommonValues.CommonParam)
                 {
                     m_Functions.Function[i].Param = newParam;
                 }
@@ -836,7 +836,7 @@ namespace RWTools
             List<Function> newFuns = new List<Function>();
             foreach (Function fun in m_Functions.Function)
             {
-                if (fun.index==666)
+                if (fun.index==CommonValues.RealParam)
                 {
                     newFuns.Add(fun);
                 }

@@ -198,15 +198,15 @@ namespace RWTools
                 //故障复位时
                 if (bData[1] == 0x06)
                 {
-                    if(result.SelectTabIndex == 9997)//故障复位
+                    if(result.SelectTabIndex == CommonValues.FaultReset)//故障复位
                     {
                         showmessage("The fault reset command has been sent", 0);
                     }
-                    else if (result.SelectTabIndex == 9995) //清除故障记录
+                    else if (result.SelectTabIndex == CommonValues.FaultDelete) //清除故障记录
                     {
                         showmessage("Send clear fault log instruction completed", 0);
                     }
-                    else if(result.SelectTabIndex == 9994)
+                    else if(result.SelectTabIndex == CommonValues.FaultWriteEnd)
                     {
                         
                     }
@@ -243,7 +243,7 @@ namespace RWTools
                         list.Add(value.ToString());
 
                         CommuncateManager manager = CommuncateManager.Create();
-                        manager.AddToCommand(m_frmType, 9997, OperType.Write, listCells, list, false, 0);//发送故障复位指令
+                        manager.AddToCommand(m_frmType, CommonValues.FaultReset, OperType.Write, listCells, list, false, 0);//发送故障复位指令
                     }
                     else
                     {

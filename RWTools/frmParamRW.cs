@@ -80,7 +80,7 @@ namespace RWTools
             {
                 switch (item.index)
                 {
-                    case 0:
+                    case CommonValues.CommonParam:
                         funConfig = FunConfigParam.Create();
                         Functions funtemp = funConfig.getFunctions(item.name, item.index);
                         userDataGridViewCommon.AddData(FrmTypeEnum.ParamterRW, m_Functions.type, m_Functions.Mproperty, funtemp.Function[0]);
@@ -96,9 +96,9 @@ namespace RWTools
 
 
                         //普通参数
-                        m_UserDataGridList.Add(0, userDataGridViewCommon);
+                        m_UserDataGridList.Add(CommonValues.CommonParam, userDataGridViewCommon);
                         break;
-                    case 666:
+                    case CommonValues.RealParam:
                         break;
                     default:
                         TabPage Page = new TabPage(item.name);
@@ -122,7 +122,7 @@ namespace RWTools
             page.Margin = new Padding(3);
 
             Function item = new Function();
-            item.index = 1001;
+            item.index = CommonValues.DifferParam;
             item.name = "Different parameters";
             item.read = 1;
 
@@ -147,7 +147,7 @@ namespace RWTools
             userDataGridView.DelegateModifyParams += new UserDataGridView.ModifyParams(modifyParams);
             userDataGridView.DelegateConnected += new UserDataGridView.Connected(connectStatus);
 
-            if (item.index != 1001)
+            if (item.index != CommonValues.DifferParam)
             {
                 userDataGridView.DelegateAddParams += new UserDataGridView.AddParams(this.userDataGridViewCommon.addCommonParams);
                 userDataGridView.DelegateAddDifferParams += new UserDataGridView.AddDifferParams(m_userDataGridViewDiffer.AddToDifferPage);
@@ -260,7 +260,7 @@ namespace RWTools
                         DelegateShowResult showresult = new DelegateShowResult(showReturnResult);
                         this.Invoke(showresult, result.SelectTabIndex, cmd, row, type);
                     }
-                    if (result.IsBatch == 1 && (result.CmdType == OperType.Read || result.CmdType == OperType.Write) || result.SelectTabIndex == 10000)
+                    if (result.IsBatch == 1 && (result.CmdType == OperType.Read || result.CmdType == OperType.Write) || result.SelectTabIndex == CommonValues.EepromTab)
                     {
                         try
                         {
@@ -303,7 +303,7 @@ namespace RWTools
             else 
             {
                 //批量写入
-                if (tabIndex == 10000)
+                if (tabIndex == CommonValues.EepromTab)
                 {
                     CmdWrite write = (CmdWrite)cmd;
                     if (write.CommId == 6)
@@ -420,7 +420,7 @@ namespace RWTools
             MethodInvoker mi = new MethodInvoker(createProcessBar);
             this.BeginInvoke(mi);
             Thread.Sleep(500);
-            return SendToCmd(10000, OperType.WriteEeprom, rowList, valueList, true, 1);
+            return SendToCmd(CommonValues.EepromTab, OperType.WriteEeprom, rowList, valueList, true, 1);
         }
 
         private void tsbtnbacthWriteall_Click(object sender, EventArgs e)
@@ -488,7 +488,7 @@ namespace RWTools
             foreach (TabPage page in new System.Collections.ArrayList(tabControlParam.TabPages))
             {
                 UserDataGridView userGrid = (UserDataGridView)page.Controls[0];
-                if (userGrid.getTabIndex() != 0)
+                if (userGrid.getTabIndex() != CommonValues.CommonParam)
                 {
                     tabControlParam.TabPages.Remove(page);
                 }
@@ -567,7 +567,7 @@ namespace RWTools
             for (int i = 0; i < tabControlParam.TabPages.Count; i++)
             {
                 UserDataGridView usergrid = (UserDataGridView)tabControlParam.TabPages[i].Controls[0];
-                if (usergrid.getTabIndex() != 1001)
+                if (usergrid.getTabIndex() != CommonValues.DifferParam)
                 {
                     total += usergrid.getDataGridView().Rows.Count;
                 }
@@ -586,7 +586,7 @@ namespace RWTools
             {
                 TabPage anltabPage = tabControlParam.TabPages[i];
                 UserDataGridView usergrid = (UserDataGridView)anltabPage.Controls[0];
-                if (usergrid.getTabIndex() != 1001)
+                if (usergrid.getTabIndex() != CommonValues.DifferParam)
                 {
                     selectCurrentPage(anltabPage, 1);
                 }
@@ -687,7 +687,7 @@ namespace RWTools
                 for (int i = 0; i < tabControlParam.TabPages.Count; i++)
                 {
                     UserDataGridView usergrid = (UserDataGridView)tabControlParam.TabPages[i].Controls[0];
-                    if (usergrid.getTabIndex() != 1001)
+                    if (usergrid.getTabIndex() != CommonValues.DifferParam)
                     {
                         total += usergrid.getDataCount();
                     }
@@ -706,7 +706,7 @@ namespace RWTools
                 {
                     TabPage anltabPage = tabControlParam.TabPages[i];
                     UserDataGridView usergrid = (UserDataGridView)anltabPage.Controls[0];
-                    if (usergrid.getTabIndex() != 1001)
+                    if (usergrid.getTabIndex() != CommonValues.DifferParam)
                     {
                         usergrid.WriteCurrentPageParameters(false, 1);
                     }
