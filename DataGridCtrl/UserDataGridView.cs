@@ -773,7 +773,7 @@ namespace DataGridCtrl
                 case OperType.Read:
                     {
                         CmdRead read = (CmdRead)cmd;
-                        if (read.CommId == 3)
+                        if (read.CommId == CommandCode.CMD_Read)
                         {
                             if (read.Count == 128)
                                 break;
@@ -790,7 +790,7 @@ namespace DataGridCtrl
                 case OperType.ResetParam:
                     {
                         CmdWrite write = (CmdWrite)cmd;
-                        if (write.CommId == 6)
+                        if (write.CommId == CommandCode.CMD_Write)
                         {
                             if (write.Address == 0x8001)
                             {

@@ -112,7 +112,7 @@ namespace DriveCommuncation
         /// <param name="data"></param>
         private void setReadTimeOut(byte[] data)
         {
-            if (data[1] == 0x22||data[1]==0x31||data[1]==0x03||data[1]==0x06)
+            if (data[1] == 0x22||data[1]==0x31||data[1]==CommandCode.CMD_Read||data[1]==CommandCode.CMD_Write)
             {
                 switch (m_CommPort.BaudRate)
                 {
@@ -252,14 +252,14 @@ namespace DriveCommuncation
             int count = 0;
             switch(commId)
             {
-                case 3:
+                case CommandCode.CMD_Read:
                     count = 5 + length;
                     break;
-                case 6:
+                case CommandCode.CMD_Write:
                     count = 8;
                     break;
-                case 0x83:
-                case 0x86:
+                case CommandCode.CMD_Read_Error:
+                case CommandCode.CMD_Write_Error:
                     count = 5;
                     break;
             }

@@ -112,7 +112,7 @@ namespace QuaraVo
                         int number = data[index++];
                         CommId = data[index++];
                         int datalen = data[index++];
-                        if (CommId == 0x83)
+                        if (CommId == CommandCode.CMD_Read_Error)
                         {
                             Value = datalen;
                         }

@@ -78,7 +78,7 @@ namespace QuaraVo
             }
             Number = data[0];
             CommId = data[1];
-            if (CommId == 0x86)
+            if (CommId == CommandCode.CMD_Write_Error)
             {
                 Value = data[2];
             }

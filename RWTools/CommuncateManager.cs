@@ -232,7 +232,7 @@ namespace RWTools
                         cmd.Count = (p.hex == 14) ? 2 : cmd.Count;
                         byte[] data = excute.ReadData(m_CommParamter, cmd.Encoder(),0,2);
                         CmdRead cmd2 = (CmdRead)cmd.Decoder(data,null);
-                        if (cmd2.CommId == 0x83)
+                        if (cmd2.CommId == CommandCode.CMD_Read_Error)
                         {
                             p.select = "--";
                         }
@@ -560,7 +560,7 @@ namespace RWTools
         {
             CmdWrite write = new CmdWrite();
             write.Address = address;
-            write.CommId = 0x06;
+            write.CommId = CommandCode.CMD_Write;
             write.Number = this.m_CommParamter.Address;
             write.Value = value;
             CmdData data = new CmdData();

@@ -196,7 +196,7 @@ namespace RWTools
             if (bData.Length > 0)
             {
                 //故障复位时
-                if (bData[1] == 0x06)
+                if (bData[1] == CommandCode.CMD_Write)
                 {
                     if(result.SelectTabIndex == CommonValues.FaultReset)//故障复位
                     {

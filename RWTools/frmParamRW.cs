@@ -224,16 +224,16 @@ namespace RWTools
 
                         switch (data[1])
                         {
-                            case 3:
-                            case 131:
+                            case CommandCode.CMD_Read:
+                            case CommandCode.CMD_Read_Error:
                                 {
                                     CmdRead readCmd = new CmdRead();
                                     readCmd.Decoder(data, null);
                                     cmd = readCmd;
                                     break;
                                 }
-                            case 6:
-                            case 134:
+                            case CommandCode.CMD_Write:
+                            case CommandCode.CMD_Write_Error:
                                 {
                                     CmdWrite writeCmd = new CmdWrite();
                                     writeCmd.Decoder(data, null);
@@ -306,7 +306,7 @@ namespace RWTools
                 if (tabIndex == CommonValues.EepromTab)
                 {
                     CmdWrite write = (CmdWrite)cmd;
-                    if (write.CommId == 6)
+                    if (write.CommId == CommandCode.CMD_Write)
                     {
 
                     }
