@@ -213,7 +213,7 @@ namespace DataGridCtrl
                 else
                     row.Cells.Add(createTextBoxcell("-"));
                 row.Cells.Add(createTextBoxcell(p.remark));//备注
-                row.Tag = (object)p;
+                row.Tag = p;
                 dataGridView1.Rows.Add(row);
                 if (p.read == 4)   
                 {

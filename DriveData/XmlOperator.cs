@@ -31,8 +31,7 @@ namespace DriveData
                 //write root element
                 XmlElement root = createXmlElement(xmlDoc, "config");
                 xmlDoc.AppendChild(root);
-                int i = 0;
-                SetDefaultValue(xmlDoc, root, i);
+                SetDefaultValue(xmlDoc, root, 0);
                 xmlDoc.Save(m_FileName);
             }
             else

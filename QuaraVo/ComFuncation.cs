@@ -16,7 +16,6 @@ namespace QuaraVo
             {
                 throw new Exception("CRC validation failed，note：The check array is empty。");
             }
-            byte[] temptInput = new byte[data.Length]; //转成字节数组
             int crcCheck = 0xFFFF;
             int crcconst = 0xa001;
             int i;
@@ -37,8 +36,7 @@ namespace QuaraVo
             byte[] result = new byte[2];
             result[0] = (byte)(crcCheck & 0x00FF); //低位 8位
             result[1] = (byte)(crcCheck >> 8);// 高位 8位 右移
-            temptInput = result;
-            return temptInput;
+            return result;
         }
 
         public string getLRC(string str)
@@ -108,7 +106,6 @@ namespace QuaraVo
             {
                 throw new Exception("CRC validation failed，note：The check array is empty。");
             }
-            byte[] temptInput = new byte[data.Length]; //转成字节数组
             int crcCheck = 0xFFFF;
             int crcconst = 0xa001;
             byte j, temp;
@@ -129,8 +126,7 @@ namespace QuaraVo
             byte[] result = new byte[2];
             result[0] = (byte)(crcCheck & 0x00FF); //低位 8位
             result[1] = (byte)(crcCheck >> 8);// 高位 8位 右移
-            temptInput = result;
-            return temptInput;
+            return result;
         }
 
         public static int getHeightLow(byte[] data, int index)

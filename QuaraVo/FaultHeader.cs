@@ -318,24 +318,24 @@ namespace QuaraVo
         private string getBit()
         {
             string result = "F0";
-            if (ratio > (decimal)0.02 && ratio < (decimal)0.2)
+            if (ratio > 0.02m && ratio < 0.2m)
                 result = "F1";
-            else if (ratio > (decimal)0.002 && ratio < (decimal)0.02)
+            else if (ratio > 0.002m && ratio < 0.02m)
                 result = "F2";
-            else if(ratio> (decimal)0.0002 && ratio < (decimal)0.002)
+            else if(ratio> 0.0002m && ratio < 0.002m)
                 result = "F3";
             return result;
         }
         public string getBitStr()
         {
             string result = "0";
-            if (ratio > (decimal)0.02 && ratio < (decimal)0.2)
+            if (ratio > 0.02m && ratio < 0.2m)
                 result = "1";
-            else if (ratio > (decimal)0.002 && ratio < (decimal)0.02)
+            else if (ratio > 0.002m && ratio < 0.02m)
                 result = "2";
-            else if(ratio> (decimal)0.0002 && ratio < (decimal)0.002)
+            else if(ratio> 0.0002m && ratio < 0.002m)
                 result = "3";
-            else if (ratio > (decimal)0.00002 && ratio < (decimal)0.0002)
+            else if (ratio > 0.00002m && ratio < 0.0002m)
                 result = "4";
             return result;
         }

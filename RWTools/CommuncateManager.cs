@@ -184,7 +184,7 @@ namespace RWTools
         private CmdRead getSimpleCmd(int address)
         {
             CmdRead cmd = new CmdRead();
-            cmd.Address = (int)address;
+            cmd.Address = address;
             cmd.Number = this.m_CommParamter.Address;
             cmd.Count = 1;
             return cmd;
@@ -482,7 +482,7 @@ namespace RWTools
                     return true;
                 }
             }
-            return false; ;
+            return false;
         }
         
       

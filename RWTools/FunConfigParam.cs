@@ -247,8 +247,8 @@ namespace RWTools
                                     var eachRow = (HSSFRow)sheet.GetRow(row);
                                     int col = 0;
                                     faultComment.FaultId = Convert.ToInt32(getCellString(eachRow.GetCell(col++)));
-                                    faultComment.FaultCode = Convert.ToString(getCellString(eachRow.GetCell(col++)));
-                                    faultComment.FaultName = Convert.ToString(getCellString(eachRow.GetCell(col++)));
+                                    faultComment.FaultCode = getCellString(eachRow.GetCell(col++));
+                                    faultComment.FaultName = getCellString(eachRow.GetCell(col++));
                                     faultComment.FaultCause = getCellString(eachRow.GetCell(col++));
                                     faultComment.FaultHandle = getCellString(eachRow.GetCell(col++));
                                     groupName = "Group：" + sheet.SheetName + "---" + faultComment.FaultName;
@@ -271,13 +271,13 @@ namespace RWTools
                                     Param param = new Param();
                                     int j = 0;
                                     param.index = Convert.ToInt32(getCellString(eachRow.GetCell(j++)));
-                                    param.name = Convert.ToString(getCellString(eachRow.GetCell(j++)));
+                                    param.name = getCellString(eachRow.GetCell(j++));
                                     groupName = "Group：" + sheet.SheetName + "---" + param.name;
-                                    param.address = Convert.ToString(getCellString(eachRow.GetCell(j++)));
+                                    param.address = getCellString(eachRow.GetCell(j++));
                                     param.ratio = Convert.ToDecimal(getCellString(eachRow.GetCell(j++)));
                                     param.read = Convert.ToInt32(getCellString(eachRow.GetCell(j++)));
                                     param.hex = Convert.ToInt32(getCellString(eachRow.GetCell(j++)));
-                                    param.unit = Convert.ToString(getCellString(eachRow.GetCell(j++)));
+                                    param.unit = getCellString(eachRow.GetCell(j++));
                                     param.select = getCellString(eachRow.GetCell(j++));
                                     param.init = getCellString(eachRow.GetCell(j++));
                                     param.min = getCellString(eachRow.GetCell(j++));

@@ -38,19 +38,19 @@ namespace RWTools
             Param paramFault = new Param()
             {
                 index = 19900,
-                    address = ("210B"),
+                    address = "210B",
                     name = "fault",
                     remark = "",
-                    max = (""),
-                    min = (""),
-                    ratio = decimal.Parse(("1")),
-                    read = int.Parse(("0")),
-                    unit = (""),
-                    run = ("0"),
-                    hex = int.Parse(("0")),
-                    image = (""),
-                    select = ("0"),
-                    init = ("0"),
+                    max = "",
+                    min = "",
+                    ratio = 1,
+                    read = 0,
+                    unit = "",
+                    run = "0",
+                    hex = 0,
+                    image = "",
+                    select = "0",
+                    init = "0",
                     Mselect = new List<Mselect>()
             };
 
@@ -62,19 +62,19 @@ namespace RWTools
             m_FaultReset = new Param()
             {
                 index = 19800,
-                    address = ("2000"),
+                    address = "2000",
                     name = "fault",
                     remark = "",
-                    max = (""),
-                    min = (""),
-                    ratio = decimal.Parse(("1")),
-                    read = int.Parse(("0")),
-                    unit = (""),
-                    run = ("0"),
-                    hex = int.Parse(("0")),
-                    image = (""),
-                    select = ("7"),
-                    init = ("7"),
+                    max = "",
+                    min = "",
+                    ratio = 1,
+                    read = 0,
+                    unit = "",
+                    run = "0",
+                    hex = 0,
+                    image = "",
+                    select = "7",
+                    init = "7",
                     Mselect = new List<Mselect>()
             };
         }
@@ -242,8 +242,7 @@ namespace RWTools
                         List<String> list = new List<string>();
                         list.Add(value.ToString());
 
-                        CommuncateManager manager = CommuncateManager.Create();
-                        manager.AddToCommand(m_frmType, CommonValues.FaultReset, OperType.Write, listCells, list, false, 0);//发送故障复位指令
+                        communcate.AddToCommand(m_frmType, CommonValues.FaultReset, OperType.Write, listCells, list, false, 0);//发送故障复位指令
                     }
                     else
                     {

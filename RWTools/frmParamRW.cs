@@ -81,7 +81,6 @@ namespace RWTools
                 switch (item.index)
                 {
                     case CommonValues.CommonParam:
-                        funConfig = FunConfigParam.Create();
                         Functions funtemp = funConfig.getFunctions(item.name, item.index);
                         userDataGridViewCommon.AddData(FrmTypeEnum.ParamterRW, m_Functions.type, m_Functions.Mproperty, funtemp.Function[0]);
                         if (!bExist)
@@ -599,8 +598,7 @@ namespace RWTools
             {
                 FunConfigParam funconfig = FunConfigParam.Create();
                 ProjectInfo info = funconfig.getProjectInfo();
-                FunConfigParam funconfigtemp = FunConfigParam.Create();
-                int res = funconfigtemp.SaveFunctions(info.Path, true);
+                int res = funconfig.SaveFunctions(info.Path, true);
                 if (res > 0)
                 {
                     showmessage(string.Format("Save parameters successfully"), MsgType.MSG_INFO);
