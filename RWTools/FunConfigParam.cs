@@ -397,8 +397,8 @@ namespace RWTools
                 var headerRow = Newsheet.CreateRow(0);
                 for (int i = 0; i < rowValues.Length; i++)
                 {
-                    var Row = headerRow.CreateCell(i);
-                    Row.SetCellValue(rowValues[i]);
+                    var cell = headerRow.CreateCell(i);
+                    cell.SetCellValue(rowValues[i]);
                 }
                 int index = 1;
                 foreach (Param param in function.Param)
@@ -406,27 +406,27 @@ namespace RWTools
                     int j = 0;
                     var eachRow = Newsheet.CreateRow(index);
                     var RowOrder = eachRow.CreateCell(j++);
-                    var RowProp = eachRow.CreateCell(j++);
+                    var RowName = eachRow.CreateCell(j++);
                     var RowAddress = eachRow.CreateCell(j++);
-                    var RowLastest = eachRow.CreateCell(j++);
-                    var RowState = eachRow.CreateCell(j++);
-                    var RowContent = eachRow.CreateCell(j++);
+                    var RowRatio = eachRow.CreateCell(j++);
+                    var RowRead = eachRow.CreateCell(j++);
+                    var RowHex = eachRow.CreateCell(j++);
                     var RowUnit = eachRow.CreateCell(j++);
-                    var RowFault = eachRow.CreateCell(j++);
+                    var RowSelect = eachRow.CreateCell(j++);
                     var RowDefault = eachRow.CreateCell(j++);
                     var RowMinVal = eachRow.CreateCell(j++);
                     var RowMaxVal = eachRow.CreateCell(j++);
+                    var RowOptions = eachRow.CreateCell(j++);
+                    var RowEeprom = eachRow.CreateCell(j++);
                     var RowRemark = eachRow.CreateCell(j++);
-                    var RowAddrSel = eachRow.CreateCell(j++);
-                    var RowMremark = eachRow.CreateCell(j++);
                     RowOrder.SetCellValue(param.index);
-                    RowProp.SetCellValue(param.name);
+                    RowName.SetCellValue(param.name);
                     RowAddress.SetCellValue(param.address);
-                    RowLastest.SetCellValue(param.ratio.ToString());
-                    RowState.SetCellValue(param.read);
-                    RowContent.SetCellValue(param.hex);
+                    RowRatio.SetCellValue(param.ratio.ToString());
+                    RowRead.SetCellValue(param.read);
+                    RowHex.SetCellValue(param.hex);
                     RowUnit.SetCellValue(param.unit);
-                    RowFault.SetCellValue(param.select);
+                    RowSelect.SetCellValue(param.select);
                     RowDefault.SetCellValue(param.init);
                     RowMinVal.SetCellValue(param.min.ToString());
                     RowMaxVal.SetCellValue(param.max.ToString());
@@ -438,9 +438,9 @@ namespace RWTools
                             sb.Append(item.text).Append(";");
                         }
                     }
-                    RowRemark.SetCellValue(sb.ToString().Trim(';'));
-                    RowAddrSel.SetCellValue(param.EEPROM);
-                    RowMremark.SetCellValue(param.remark);
+                    RowOptions.SetCellValue(sb.ToString().Trim(';'));
+                    RowEeprom.SetCellValue(param.EEPROM);
+                    RowRemark.SetCellValue(param.remark);
                     index++;
                 }
             }
@@ -457,8 +457,8 @@ namespace RWTools
             var headerRow = Newsheet.CreateRow(0);
             for (int i = 0; i < rowValues.Length; i++)
             {
-                var Row = headerRow.CreateCell(i);
-                Row.SetCellValue(rowValues[i]);
+                var cell = headerRow.CreateCell(i);
+                cell.SetCellValue(rowValues[i]);
             }
             int index = 1;
             foreach (Param param in m_RealFunctions.Param)
@@ -466,27 +466,27 @@ namespace RWTools
                 int j = 0;
                 var eachRow = Newsheet.CreateRow(index);
                 var RowOrder = eachRow.CreateCell(j++);
-                var RowProp = eachRow.CreateCell(j++);
+                var RowName = eachRow.CreateCell(j++);
                 var RowAddress = eachRow.CreateCell(j++);
-                var RowLastest = eachRow.CreateCell(j++);
-                var RowState = eachRow.CreateCell(j++);
-                var RowContent = eachRow.CreateCell(j++);
+                var RowRatio = eachRow.CreateCell(j++);
+                var RowRead = eachRow.CreateCell(j++);
+                var RowHex = eachRow.CreateCell(j++);
                 var RowUnit = eachRow.CreateCell(j++);
-                var RowFault = eachRow.CreateCell(j++);
+                var RowSelect = eachRow.CreateCell(j++);
                 var RowDefault = eachRow.CreateCell(j++);
                 var RowMinVal = eachRow.CreateCell(j++);
                 var RowMaxVal = eachRow.CreateCell(j++);
+                var RowOptions = eachRow.CreateCell(j++);
+                var RowEeprom = eachRow.CreateCell(j++);
                 var RowRemark = eachRow.CreateCell(j++);
-                var RowAddrSel = eachRow.CreateCell(j++);
-                var RowMremark = eachRow.CreateCell(j++);
                 RowOrder.SetCellValue(param.index);
-                RowProp.SetCellValue(param.name);
+                RowName.SetCellValue(param.name);
                 RowAddress.SetCellValue(param.address);
-                RowLastest.SetCellValue(param.ratio.ToString());
-                RowState.SetCellValue(param.read);
-                RowContent.SetCellValue(param.hex);
+                RowRatio.SetCellValue(param.ratio.ToString());
+                RowRead.SetCellValue(param.read);
+                RowHex.SetCellValue(param.hex);
                 RowUnit.SetCellValue(param.unit);
-                RowFault.SetCellValue(param.select);
+                RowSelect.SetCellValue(param.select);
                 RowDefault.SetCellValue(param.init);
                 RowMinVal.SetCellValue(param.min.ToString());
                 RowMaxVal.SetCellValue(param.max.ToString());
@@ -498,9 +498,9 @@ namespace RWTools
                         sb.Append(item.text).Append(";");
                     }
                 }
-                RowRemark.SetCellValue(sb.ToString().Trim(';'));
-                RowAddrSel.SetCellValue(param.EEPROM);
-                RowMremark.SetCellValue(param.remark);
+                RowOptions.SetCellValue(sb.ToString().Trim(';'));
+                RowEeprom.SetCellValue(param.EEPROM);
+                RowRemark.SetCellValue(param.remark);
                 index++;
             }
         }
@@ -512,8 +512,8 @@ namespace RWTools
             var headerRow = sheet.CreateRow(0);
             for (int i = 0; i < rowValues.Length; i++)
             {
-                var Row = headerRow.CreateCell(i);
-                Row.SetCellValue(rowValues[i]);
+                var cell = headerRow.CreateCell(i);
+                cell.SetCellValue(rowValues[i]);
             }
             int index = 1;
             foreach (TFaultComment item in m_FaultComment)
@@ -678,18 +678,18 @@ namespace RWTools
             {
                 for (int i = 0; i < m_Functions.Function.Count; i++)
                 {
-                    bool bisNull = false;
+                    bool bFind = false;
                     for (int j = 0; j < m_Functions.Function[i].Param.Count; j++)
                     {
                         Param param = m_Functions.Function[i].Param[j];
                         if (param.index==int.Parse(index))
                         {
-                            bisNull = true;
+                            bFind = true;
                             newParam.Add(param);
                             break;
                         }
                     }
-                    if (bisNull)
+                    if (bFind)
                     {
                         break;
                     }
