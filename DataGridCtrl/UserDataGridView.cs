@@ -496,9 +496,9 @@ namespace DataGridCtrl
                     {
                         List<DataGridViewRow> list = new List<DataGridViewRow>();
                         list.Add(row);
-                        List<string> list2 = new List<string>();
-                        list2.Add(value);
-                        DelegateSendCmd(m_Index, OperType.Write, list, list2, true, 0);
+                        List<string> valueList = new List<string>();
+                        valueList.Add(value);
+                        DelegateSendCmd(m_Index, OperType.Write, list, valueList, true, 0);
                     }
                 }
             }
@@ -538,9 +538,9 @@ namespace DataGridCtrl
                     {
                         List<DataGridViewRow> list = new List<DataGridViewRow>();
                         list.Add(row);
-                        List<string> list2 = new List<string>();
-                        list2.Add(value);
-                        DelegateSendCmd(m_Index, OperType.Write, list, list2, true, 0);
+                        List<string> valueList = new List<string>();
+                        valueList.Add(value);
+                        DelegateSendCmd(m_Index, OperType.Write, list, valueList, true, 0);
                     }
                 }
             }

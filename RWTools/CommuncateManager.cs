@@ -131,8 +131,8 @@ namespace RWTools
                 {
                     if (send != null)
                         sendResult(send, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
-                    DriveCommuncation.ExecuteCommuncate ex2 = DriveCommuncation.ExecuteCommuncate.Create();
-                    ex2.SetFlag((int)Excute.Invalid);
+                    DriveCommuncation.ExecuteCommuncate excute = DriveCommuncation.ExecuteCommuncate.Create();
+                    excute.SetFlag((int)Excute.Invalid);
                 }
             }
         }
