@@ -103,6 +103,7 @@ namespace RWTools
                                     this.sendResult(send, data);
                                 }
                                 excute.SetFlag((int)Excute.Invalid);
+                                send = null;
                             }
                         }
                     
@@ -129,8 +130,13 @@ namespace RWTools
                 }
                 catch (Exception ex)
                 {
-                    if (send != null)
-                        sendResult(send, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
+                    try
+                    {
+                        if (send != null)
+                            sendResult(send, new byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF });
+                    }
+                    catch (Exception) { }
+                    send = null;
                     DriveCommuncation.ExecuteCommuncate excute = DriveCommuncation.ExecuteCommuncate.Create();
                     excute.SetFlag((int)Excute.Invalid);
                 }
@@ -356,7 +362,7 @@ namespace RWTools
                 }
             }
             catch (Exception ex)
-            { }
+            { newlist.Clear(); }
             return newlist.ToArray();
         }
 

@@ -159,7 +159,10 @@ namespace RWTools
                     configParam.Project.Path = file;
                 }
             }
-            analyzeExcel(configParam.Project.Path);
+            if (analyzeExcel(configParam.Project.Path) == null)//参数表读取失败时，无法启动
+            {
+                throw new Exception("Failed to read the parameter file " + configParam.Project.Path);
+            }
             CommuncateManager communicateManager = CommuncateManager.Create();
             communicateManager.setCommAdress(m_Functions.type, configParam.beat);
         }
@@ -656,7 +659,7 @@ namespace RWTools
                         break;
                 }
             }
-            return 0;
+            return res;
         }
 
         private void updateFunction(string value)
@@ -771,7 +774,7 @@ namespace RWTools
                 m_ConfigParam.CParamter = param;
                 showmessage(string.Format("Update configuration successful"),0);
             }
-            return 0;
+            return res;
         }
 
         private void showmessage(string msg,int index)

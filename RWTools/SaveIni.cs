@@ -13,9 +13,10 @@ namespace RWTools
         public string readConfig(String name)
         {
             String sReturn = "";
+            Stream stream = null;
             try
             {
-                Stream stream = new FileStream(m_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                stream = new FileStream(m_FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 if (File.Exists(m_FilePath))
                 {
                     XmlDocument doc = new XmlDocument();
@@ -61,6 +62,11 @@ namespace RWTools
                 {
                     throw new Exception(ex.Message);
                 }
+            }
+            finally
+            {
+                if (stream != null)
+                    stream.Dispose();
             }
             return sReturn;
         }

@@ -165,6 +165,7 @@ namespace RWTools
                             MessageBox.Show("Fault read failed");
                             continue;
                         }
+                        bool bFind = false;
                         foreach (TFaultComment fault in this.m_FaultComment)
                         {
                             if (fault.FaultId == int.Parse(sFaultValue))
@@ -173,9 +174,12 @@ namespace RWTools
                                 this.tbFaultName.Text = fault.FaultName;
                                 this.richTextBox1.Text = fault.FaultCause;
                                 this.richTextBox2.Text = fault.FaultHandle;
+                                bFind = true;
                                 break;
                             }
                         }
+                        if (!bFind)//无对应故障说明时，不保留上一个故障
+                            this.tbFaultCode.Text = this.tbFaultName.Text = this.richTextBox1.Text = this.richTextBox2.Text = "";
 
                     }
                 }

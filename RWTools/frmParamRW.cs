@@ -304,8 +304,8 @@ namespace RWTools
                 //批量写入
                 if (tabIndex == CommonValues.EepromTab)
                 {
-                    CmdWrite write = (CmdWrite)cmd;
-                    if (write.CommId == CommandCode.CMD_Write)
+                    CmdWrite write = cmd as CmdWrite;
+                    if (write != null && write.CommId == CommandCode.CMD_Write)
                     {
 
                     }
@@ -490,6 +490,7 @@ namespace RWTools
                 if (userGrid.getTabIndex() != CommonValues.CommonParam)
                 {
                     tabControlParam.TabPages.Remove(page);
+                    page.Dispose();
                 }
             }
             setFunctions(true);
