@@ -19,10 +19,11 @@ namespace DriveData
         }
         public int SaveFileLog(string log)
         {
+            FileStream fs = null;
             try
             {
                 log = string.Format("{0}--{1}\r\n", DateTime.Now.ToString(), log);
-                FileStream fs = new FileStream(m_FileName, FileMode.Append);
+                fs = new FileStream(m_FileName, FileMode.Append);
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write(log);
                 sw.Flush();
@@ -31,6 +32,11 @@ namespace DriveData
             }
             catch (Exception)
             { }
+            finally
+            {
+                if (fs != null)
+                    fs.Close();
+            }
             return 1;
         }
         public int Save(Dictionary<string, int[]> data)

@@ -17,10 +17,11 @@ namespace RWData
         }
         public int SaveFileLog(string log)
         {
+            FileStream fs = null;
             try
             {
                 log = string.Format("{0}--{1}\r\n", DateTime.Now.ToString(), log);
-                FileStream fs = new FileStream(m_FileName, FileMode.Append);
+                fs = new FileStream(m_FileName, FileMode.Append);
                 StreamWriter sw = new StreamWriter(fs);
                 sw.Write(log);
                 sw.Flush();
@@ -29,6 +30,11 @@ namespace RWData
             }
             catch (Exception)
             { }
+            finally
+            {
+                if (fs != null)
+                    fs.Close();
+            }
             return 1;
         }
     }
