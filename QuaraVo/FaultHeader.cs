@@ -246,8 +246,8 @@ namespace QuaraVo
             string content = "无符号10进制";
             switch (hex)
             {
-                case 1: content = "16进制"; break;
-                case 2: content = "2进制"; break;
+                case 1: content = "2进制"; break;
+                case 2: content = "16进制"; break;
                 case 10: content = "有符号10进制"; break;
                 case 0: break;
             }
@@ -324,6 +324,8 @@ namespace QuaraVo
                 result = "F2";
             else if(ratio> 0.0002m && ratio < 0.002m)
                 result = "F3";
+            else if (ratio > 0.00002m && ratio < 0.0002m)
+                result = "F4";
             return result;
         }
         public string getBitStr()
