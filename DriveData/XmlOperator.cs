@@ -462,6 +462,9 @@ namespace DriveData
                 xmlDoc.Load(m_FileName);
                 string nodetxt = ".//pro";
                 XmlNode root = xmlDoc.SelectSingleNode(nodetxt);
+                foreach (string attName in new string[] { "name", "model", "version" })
+                    if (root.Attributes[attName] == null)   //默认节点只有path属性
+                        root.Attributes.Append(createXmlAttribute(xmlDoc, attName, ""));
                 int len = root.Attributes.Count;
 
                 for (int i = 0; i < len; i++)
